@@ -340,6 +340,7 @@ public class Arcade : MonoBehaviour {
 			if(Game.control.level == 50){
 				Game.control.endlessMode = true;
 			}
+			Game.control.addCoins += Game.control.arcadeCoins;
 			// Saving happens before loading the next scene or clearing the blocks, so the raised
 			// level is stored first.
 			SaveGame();

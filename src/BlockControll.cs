@@ -253,8 +253,8 @@ public class BlockControll : MonoBehaviour
 			
 		    if(type == 8)
 			{
-				// Each match takes 6/(6 - addShield) off the shield; with addShield 0 one match
-				// removes all 6, and at 0 or below the block turns into a plain tile.
+				// Each match takes 6/(6 - addShield) off the shield: 1 at addShield 0, all 6 at
+				// addShield 5; at 0 or below the block turns into a plain tile.
 				shield -= 6f/(6f - Game.control.addShield);
 
 				if(shield <= 0) 

@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// On the "Score" object: adds points to the run score and shows it on its Text.
+/// </summary>
+public class ScoreControll : MonoBehaviour
+{
+	void Start()
+	{
+		GetComponent<Text>().text = Game.control.score.ToString();
+	}
+
+	public void AddScore(int points)
+	{
+		Game.control.score += points;
+		GetComponent<Text>().text = Game.control.score.ToString();
+	}
+
+	/// <summary>
+	/// Endless zone and tutorial: each cleared block adds value to the same run score.
+	/// </summary>
+	public void AddVictoriousScore(int value)
+	{
+		AddScore(value);
+	}
+}
