@@ -2,6 +2,7 @@
 // only. Engine.cs runs them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -82,6 +83,11 @@ namespace UnityEngine
 				if (c is T found)
 					return found;
 			return null;
+		}
+
+		public T[] GetComponents<T>() where T : class
+		{
+			return components.OfType<T>().ToArray();
 		}
 
 		/// <summary>
