@@ -62,10 +62,23 @@ public abstract class Play
 		Do("call Arcade ResumeGame");
 	}
 
+	/// <summary>Plays on until a pickup of that name falls in, and gives its place.</summary>
+	protected static Vector3 WaitFor(string name)
+	{
+		while (Find(name) == null)
+			Do("wait 0.1");
+		return Find(name).transform.position;
+	}
+
 	protected static BlockControll BlockAt(int col, int row)
 	{
 		List<GameObject> column = Get<BlockCreator>("Creator").column[col];
 		return row < column.Count ? column[row].GetComponent<BlockControll>() : null;
+	}
+
+	protected static bool Gone(BlockControll block)
+	{
+		return !Get<BlockCreator>("Creator").column.Any(c => c.Contains(block.gameObject));
 	}
 
 	protected static int[] Tiles(BlockControll block)

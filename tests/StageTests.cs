@@ -80,4 +80,134 @@ public class StageTests : Play
 		Do("tap 1 0", "wait 0.1");
 		Assert.Equal("Outro", Scene);
 	}
+
+	[Fact]
+	public void PauseSavesAndRestoresTheField()
+	{
+		Begin(14);
+		ToArcade(2);
+		Do("wait 6");
+		string field = string.Join(" ", Get<BlockCreator>("Creator").column.SelectMany(c => c).Select(b => b.transform.position + ":" + b.GetComponent<BlockControll>().type + string.Concat(Tiles(b.GetComponent<BlockControll>()))));
+		Do("key Escape");
+		float time = Time.time;
+		Do("wait 1");
+		Assert.Equal((0f, time, true), (Time.timeScale, Time.time, Find("PausePanel") != null));
+		Do("call Arcade ResumeGame", "wait 0.1");
+		Assert.Equal((1f, false), (Time.timeScale, Game.pause));
+		PlayerPrefs.DeleteAll();
+		Do("focus");
+		Assert.Equal(1, DatManager.Load<DatMain>("mainData").status);
+
+		Do("call Fader LoadNextLevel Arcade", "wait 0.1");
+		Assert.Equal(field, string.Join(" ", Get<BlockCreator>("Creator").column.SelectMany(c => c).Select(b => b.transform.position + ":" + b.GetComponent<BlockControll>().type + string.Concat(Tiles(b.GetComponent<BlockControll>())))));
+		Do("key Escape", "call Arcade GoToMainMenu", "wait 0.1");
+		Assert.Equal(("Main Menu", 1f), (Scene, Time.timeScale));
+	}
+
+	[Fact]
+	public void PickupsAndCombosPay()
+	{
+		Begin(15);
+		Game.addEnergy = Game.addBomb = 1;
+		ToArcade(2);
+		Vector3 coin = WaitFor("Coin");
+		Do($"tap {coin.x} {coin.y}");
+		Assert.Equal(15, Game.arcadeCoins);
+		Vector3 bomb = WaitFor("Bomb");
+		int col = Enumerable.Range(1, 3).First(c => BlockAt(c, 0) != null);
+		BlockControll[] near = { BlockAt(col, 0), BlockAt(col - 1, 0), BlockAt(col + 1, 0) };
+		Do($"drag {bomb.x} {bomb.y} {col} 0", "wait 0.1");
+		Assert.Equal(new[] { true, false, false }, near.Select(b => b != null && Gone(b)));
+		Get<Slider>("Energy").value = 50;
+		Vector3 energy = WaitFor("EnergyPick");
+		Do($"tap {energy.x} {energy.y}");
+		Assert.Equal(53, Get<Slider>("Energy").value);
+
+		// Six turns of the bottom block of column 1 in a row, each meeting column 0; then the last block goes.
+		Do("call Fader LoadNextLevel Main Menu", "wait 0.1");
+		ToSavedField(1, Enumerable.Range(0, 6).Select(r => new[] { 1, r, 1, 0, 0, 2, 1, 3 }).Prepend(left).ToArray());
+		int score = Game.score;
+		for (int i = 0; i < 6; i++)
+			Do("tap 1 0", "wait 0.3");
+		Assert.Equal((1, score + 5 * 200 + 50 + 2000), (Game.comboGod, Game.score));
+		Do("call Fader LoadNextLevel Main Menu", "wait 0.1");
+		ToSavedField(1, new[] { 0, 0, 4, 1 });
+		Do("tap 0 0");
+		Assert.Equal((1, score + 5 * 200 + 50 + 3000), (Game.theCleaner, Game.score));
+	}
+
+	[Fact]
+	public void SpecialBlocksAnswerTheirOwnWay()
+	{
+		Begin(16);
+		Game.addBarbedWire = true;
+		int[][] metal = Enumerable.Range(0, 5).Select(r => new[] { 4, r, 6, 6 }).ToArray();
+		ToSavedField(1, metal.Concat(new[] { new[] { 4, 5, 7, 6 }, new[] { 0, 0, 2, 0, 0, 1, 2, 3 }, new[] { 0, 1, 8, 6, 2, 1, 3, 2 },
+			new[] { 1, 0, 3, 6 }, new[] { 2, 0, 4, 6 }, new[] { 3, 0, 5, 6 } }).ToArray());
+		BlockControll bubble = BlockAt(4, 5), ice = BlockAt(1, 0), stone = BlockAt(2, 0), net = BlockAt(3, 0), shield = BlockAt(0, 1);
+		Do("tap 0 0");
+		Assert.Equal(new[] { 0, 1, 2, 3 }, Tiles(BlockAt(0, 0)));
+
+		Engine.MouseDown(1, 0);
+		Do("wait 1");
+		Assert.Equal(4f, ice.shield, 1);
+		Assert.Equal(0f, ice.GetComponent<IceCreator>().ice[0].GetComponent<SpriteRenderer>().color.a, 3);
+		Do("wait 2");
+		Engine.MouseUp();
+		Do("tap 2 0");
+		Assert.Equal((5f, 5f / 6), (stone.shield, Overlay(stone, "Stone")));
+		Do("tap 2 0", "tap 2 0", "tap 2 0", "tap 2 0", "tap 2 0", "tap 3 0", "tap 3 0", "tap 3 0", "tap 3 0", "tap 3 0", "tap 3 0");
+		Do("tap 0 1");
+		Assert.Equal((5f, 5f / 6, 8), (shield.shield, Overlay(shield, "Shield"), shield.type));
+		Assert.All(new[] { bubble, ice, stone, net }, b => Assert.True(Gone(b)));
+		Assert.False(Gone(shield));
+	}
+
+	static float Overlay(BlockControll block, string name)
+	{
+		return block.transform.FindChild("Roto").FindChild(name).gameObject.GetComponent<SpriteRenderer>().color.a;
+	}
+
+	[Fact]
+	public void EnergyOutEndsTheStage()
+	{
+		Begin(17);
+		Game.energy = 1;
+		ToSavedField(30, Enumerable.Range(0, 6).Select(r => new[] { 0, r, 4, 6 }).ToArray());
+		Do("wait 1");
+		Assert.Equal(("Game Over", 2), (Scene, DatManager.Load<DatMain>("mainData").status));
+		Assert.Equal(("x3", "Continue"), (TextOf("Unlimited"), TextOf("ContinueText")));
+		Do("call GameOver PayLife");
+		Assert.Equal(("Map", 2, 1), (Scene, Game.addGloves, DatManager.Load<DatMain>("mainData").status));
+
+		Game.addGloves = 0;
+		Do("call Fader LoadNextLevel Game Over");
+		Assert.Equal("Shop", TextOf("ContinueText"));
+		Do("call GameOver PayLife");
+		Assert.Equal("Shop", Scene);
+		Do("call Fader LoadNextLevel Game Over", "call GameOver GoToMenu");
+		Assert.Equal(("Main Menu", 25, 0), (Scene, Game.level, DatManager.Load<DatMain>("mainData").status));
+	}
+
+	[Fact]
+	public void EndlessZoneScoresTheRunAndRestoresTheCampaign()
+	{
+		Begin(18);
+		Game.level = 60;
+		Game.score = 777;
+		Game.endlessMode = true;
+		Game.SaveGame();
+		Do("call MainMenu ChangeScene", "call Map EndlessMode", "wait 0.1");
+		Arcade arcade = Arcade.arcade;
+		Assert.Equal((0.6f, 4, 100, "chapter10", "Lbgr2"), (arcade.speed, arcade.creationData[0], arcade.totalRand, Get<SpriteRenderer>("Background").sprite.name, arcade.music.clip.name));
+		Do("wait 20");
+		int run = Game.score;
+		Assert.True(run > 0);
+		Assert.Equal(run.ToString(), TextOf("Score"));
+		while (Scene == "Arcade")
+			Do("wait 1");
+		Assert.Equal("Game Over", Scene);
+		Assert.True(int.Parse(TextOf("EndlessScore")) > run);
+		Assert.Equal((60, 777 + 2000), (Game.level, Game.score));
+	}
 }
