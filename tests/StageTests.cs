@@ -85,21 +85,20 @@ public class StageTests : Play
 	public void PauseSavesAndRestoresTheField()
 	{
 		Begin(14);
-		ToArcade(2);
-		Do("wait 6");
-		string field = string.Join(" ", Get<BlockCreator>("Creator").column.SelectMany(c => c).Select(b => b.transform.position + ":" + b.GetComponent<BlockControll>().type + string.Concat(Tiles(b.GetComponent<BlockControll>()))));
-		Do("key Escape");
+		ToArcade(31);
+		Do("wait 15", "key Escape");
 		float time = Time.time;
+		string field = Field();
 		Do("wait 1");
 		Assert.Equal((0f, time, true), (Time.timeScale, Time.time, Find("PausePanel") != null));
-		Do("call Arcade ResumeGame", "wait 0.1");
-		Assert.Equal((1f, false), (Time.timeScale, Game.pause));
 		PlayerPrefs.DeleteAll();
 		Do("focus");
 		Assert.Equal(1, DatManager.Load<DatMain>("mainData").status);
+		Do("call Arcade ResumeGame", "wait 0.1");
+		Assert.Equal((1f, false), (Time.timeScale, Game.pause));
 
-		Do("call Fader LoadNextLevel Arcade", "wait 0.1");
-		Assert.Equal(field, string.Join(" ", Get<BlockCreator>("Creator").column.SelectMany(c => c).Select(b => b.transform.position + ":" + b.GetComponent<BlockControll>().type + string.Concat(Tiles(b.GetComponent<BlockControll>())))));
+		Do("call Fader LoadNextLevel Arcade", "wait 0.02");
+		Assert.Equal(field, Field());
 		Do("key Escape", "call Arcade GoToMainMenu", "wait 0.1");
 		Assert.Equal(("Main Menu", 1f), (Scene, Time.timeScale));
 	}
@@ -161,6 +160,13 @@ public class StageTests : Play
 		Assert.Equal((5f, 5f / 6, 8), (shield.shield, Overlay(shield, "Shield"), shield.type));
 		Assert.All(new[] { bubble, ice, stone, net }, b => Assert.True(Gone(b)));
 		Assert.False(Gone(shield));
+	}
+
+	/// <summary>Each landed block's place, kind, shield and tile colours.</summary>
+	static string Field()
+	{
+		return string.Join(" ", Get<BlockCreator>("Creator").column.SelectMany(c => c).Select(b => b.GetComponent<BlockControll>()).Where(b => !b.drop)
+			.Select(b => b.transform.position + ":" + b.type + ":" + b.shield + ":" + (b.IsTiledBlock() ? string.Concat(Tiles(b)) : "")));
 	}
 
 	static float Overlay(BlockControll block, string name)
