@@ -113,9 +113,10 @@ public class StageTests : Play
 		Do($"tap {coin.x} {coin.y}");
 		Assert.Equal(15, Game.arcadeCoins);
 		Vector3 bomb = WaitFor("Bomb");
-		int col = Enumerable.Range(1, 3).First(c => BlockAt(c, 0) != null);
+		// Dropped just above a lone block, the blast reaches it and not the blocks beside it.
+		int col = Enumerable.Range(1, 3).First(c => Get<BlockCreator>("Creator").column[c].Count == 1);
 		BlockControll[] near = { BlockAt(col, 0), BlockAt(col - 1, 0), BlockAt(col + 1, 0) };
-		Do($"drag {bomb.x} {bomb.y} {col} 0", "wait 0.1");
+		Do($"drag {bomb.x} {bomb.y} {col} 0.8", "wait 0.1");
 		Assert.Equal(new[] { true, false, false }, near.Select(b => b != null && Gone(b)));
 		Get<Slider>("Energy").value = 50;
 		Vector3 energy = WaitFor("EnergyPick");
