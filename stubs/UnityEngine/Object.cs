@@ -12,8 +12,6 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position); }
 
 		/// <summary>
 		/// The object goes at the end of the frame, or once the delay has passed in game time.
