@@ -68,15 +68,9 @@ public static class Scenes
 		return Make("Fader").AddComponent<FadeInOut>().gameObject;
 	}
 
-	/// <summary>A prefab: built like any object, then taken out of the scene.</summary>
-	static GameObject Prefab(GameObject go)
-	{
-		return Engine.Prefab(go);
-	}
-
 	static GameObject Overlay(string name)
 	{
-		return Prefab(Make(name).AddComponent<SpriteRenderer>().gameObject);
+		return Engine.Prefab(Make(name).AddComponent<SpriteRenderer>().gameObject);
 	}
 
 	static ParticleSystem Particle(string name)
@@ -84,7 +78,7 @@ public static class Scenes
 		GameObject go = Make(name);
 		go.AddComponent<Renderer>();
 		go.AddComponent<ParticleKillSelf>();
-		return Prefab(go).AddComponent<ParticleSystem>();
+		return Engine.Prefab(go).AddComponent<ParticleSystem>();
 	}
 
 	static void Texts(GameObject parent, params string[] keys)
@@ -241,7 +235,7 @@ public static class Scenes
 		bubble.bubbleList = Overlay("Bubble");
 		bubble.bubbleBoom = Particle("BubbleBoom");
 		block.AddComponent<ShieldCreator>().shieldList = Overlay("Shield");
-		return Prefab(block);
+		return Engine.Prefab(block);
 	}
 
 	/// <summary>A pickup: a falling body with a collider to tap and its script.</summary>
@@ -259,7 +253,7 @@ public static class Scenes
 		GameObject bomb = Pickup<BombControll>("Bomb");
 		BombControll control = bomb.GetComponent<BombControll>();
 		control.explose = Particle("Explosion");
-		control.coll = Prefab(Make("Blast"));
+		control.coll = Engine.Prefab(Make("Blast"));
 		control.coll.AddComponent<SphereCollider>().isTrigger = true;
 		control.coll.AddComponent<BombSphere>();
 		control.ring = Make("Ring", bomb);
@@ -279,13 +273,13 @@ public static class Scenes
 		arcade.progress = GameObject.Find("Progress").GetComponent<Slider>();
 		arcade.energy = GameObject.Find("Energy").GetComponent<Slider>();
 		arcade.progress.onValueChanged.AddListener(v => arcade.CheckProgress());
-		arcade.coinPick = Prefab(Pickup<CoinControll>("Coin"));
+		arcade.coinPick = Engine.Prefab(Pickup<CoinControll>("Coin"));
 		arcade.coinPick.GetComponent<CoinControll>().burst = Particle("CoinBurst");
-		arcade.energyPick = Prefab(Pickup<EnergyControll>("EnergyPick"));
+		arcade.energyPick = Engine.Prefab(Pickup<EnergyControll>("EnergyPick"));
 		arcade.energyPick.GetComponent<EnergyControll>().burst = Particle("EnergyBurst");
-		arcade.bombPick = Prefab(Bomb());
-		arcade.starPick = Prefab(Add<Rigidbody>("Star").gameObject);
-		arcade.skullPick = Prefab(Add<Rigidbody>("Skull").gameObject);
+		arcade.bombPick = Engine.Prefab(Bomb());
+		arcade.starPick = Engine.Prefab(Add<Rigidbody>("Star").gameObject);
+		arcade.skullPick = Engine.Prefab(Add<Rigidbody>("Skull").gameObject);
 		arcade.barbedWire = At(Make("BarbedWire", null, false), 2, 5, 1);
 		arcade.barbedWire.AddComponent<BarbedControll>();
 		BoxCollider wire = arcade.barbedWire.AddComponent<BoxCollider>();

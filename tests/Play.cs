@@ -18,12 +18,10 @@ public abstract class Play
 
 	protected void Begin(int seed)
 	{
-		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		UnityEngine.Random.InitState(seed);
 		Console.SetOut(log);
-		Program.Start();
-		Do("wait 9");
+		Restart();
 	}
 
 	/// <summary>A new start of the program on the same saved data.</summary>
