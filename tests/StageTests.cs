@@ -58,6 +58,12 @@ public class StageTests : Play
 		Assert.Equal((score + 50, 1f), (Game.score, Get<Slider>("Progress").value));
 		Assert.Equal(new[] { 4, 4, 4, 4 }, Tiles(BlockAt(1, 0)));
 		Assert.Equal(0f, BlockAt(1, 0).transform.position.y);
+
+		// The block under a cleared one settles again and turns on a tap.
+		Do("call Fader LoadNextLevel Main Menu", "wait 0.1");
+		ToSavedField(1, new[] { 0, 0, 1, 0, 0, 1, 2, 3 }, new[] { 0, 1, 1, 0, 0, 2, 1, 3 }, new[] { 1, 0, 1, 0, 2, 2, 2, 2 }, new[] { 1, 1, 1, 0, 0, 1, 1, 1 });
+		Do("wait 0.5", "tap 0 1", "wait 0.5", "tap 0 0");
+		Assert.Equal(new[] { 2, 0, 3, 1 }, Tiles(BlockAt(0, 0)));
 	}
 
 	[Fact]
