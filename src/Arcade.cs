@@ -203,7 +203,7 @@ public class Arcade : MonoBehaviour {
 			//phone state change when app triger focus
 			//save temporari game data
 			if(Game.control.level > 0){
-				SaveGame();
+				SetGameData();
 			}
 		}
 		

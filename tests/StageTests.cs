@@ -105,6 +105,15 @@ public class StageTests : Play
 
 		Do("call Fader LoadNextLevel Arcade", "wait 0.02");
 		Assert.Equal(field, Field());
+
+		// Energy and progress changed after the last pause are saved at the focus and come back on a new start.
+		Do("call Arcade ResumeGame");
+		Get<Slider>("Energy").value = 42;
+		Get<Slider>("Progress").value = 5;
+		Do("focus");
+		Restart();
+		ToArcade(31, 1);
+		Assert.Equal((42f, 5f), (Get<Slider>("Energy").value, Get<Slider>("Progress").value));
 		Do("key Escape", "call Arcade GoToMainMenu", "wait 0.1");
 		Assert.Equal(("Main Menu", 1f), (Scene, Time.timeScale));
 	}
