@@ -6,7 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class ScoreControll : MonoBehaviour
 {
-	void Start()
+	// Refreshed every frame so the Text follows the score whatever order the scripts start in.
+	void Update()
 	{
 		GetComponent<Text>().text = Game.control.score.ToString();
 	}
@@ -14,7 +15,6 @@ public class ScoreControll : MonoBehaviour
 	public void AddScore(int points)
 	{
 		Game.control.score += points;
-		GetComponent<Text>().text = Game.control.score.ToString();
 	}
 
 	/// <summary>

@@ -221,7 +221,7 @@ public class StageTests : Play
 		Game.SaveGame();
 		Do("call MainMenu ChangeScene", "call Map EndlessMode", "wait 0.1");
 		Arcade arcade = Arcade.arcade;
-		Assert.Equal((0.6f, 4, 100, "chapter10", "Lbgr2"), (arcade.speed, arcade.creationData[0], arcade.totalRand, Get<SpriteRenderer>("Background").sprite.name, arcade.music.clip.name));
+		Assert.Equal((0.6f, 4, 100, "chapter10", "Lbgr2", "0"), (arcade.speed, arcade.creationData[0], arcade.totalRand, Get<SpriteRenderer>("Background").sprite.name, arcade.music.clip.name, TextOf("Score")));
 		Do("wait 20");
 		int run = Game.score;
 		Assert.True(run > 0);
