@@ -281,6 +281,7 @@ public class Game : MonoBehaviour
 			sghMaster = achiData.sghMaster;
 			perfectPerson = achiData.perfectPerson;
 			currentPerson = achiData.currentPerson;
+			currentRow = achiData.currentRow;
 			theCleaner = achiData.theCleaner;
 			rotoBoss1st = achiData.rotoBoss1st;
 			rotoBoss2nd = achiData.rotoBoss2nd;

@@ -22,9 +22,9 @@ public class MenuTests : Play
 		Restart();
 		Assert.Equal((4, 28000), (Game.addGloves, Game.addCoins));
 
-		DatManager.Save("achievement", new DatAchievement { dateTime = DateTime.Today.AddDays(-1), addicted = 5 });
+		DatManager.Save("achievement", new DatAchievement { dateTime = DateTime.Today.AddDays(-1), addicted = 5, currentRow = 2 });
 		Restart();
-		Assert.Equal(6, Game.addicted);
+		Assert.Equal((6, 2), (Game.addicted, Game.currentRow));
 		DatManager.Save("achievement", new DatAchievement { dateTime = DateTime.Today.AddDays(-2), addicted = 6 });
 		Restart();
 		Assert.Equal(0, Game.addicted);
