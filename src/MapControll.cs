@@ -73,8 +73,9 @@ public class MapControll : MonoBehaviour {
 
 	public void ChangeLevel()
 	{
-		// Convert.ToInt32 throws on text that is not a number.
-		Game.control.level = System.Convert.ToInt32 (levelToGo.text);
+		// Convert.ToInt32 throws on text that is not a number; a number outside the map's 94 levels
+		// is brought to the nearest one.
+		Game.control.level = Mathf.Clamp (System.Convert.ToInt32 (levelToGo.text), 1, 94);
 		Game.control.status = 0;
 		SetMap ();
 	}

@@ -21,6 +21,7 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
 		public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
+		public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
 		public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
 	}
 
