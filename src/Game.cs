@@ -72,7 +72,7 @@ public class Game : MonoBehaviour
 		// always points at it.
 		if (control != null)
 		{
-			DestroyImmediate(control);
+			DestroyImmediate(control.gameObject);
 		}
 		control = this;
 		DontDestroyOnLoad (gameObject);
