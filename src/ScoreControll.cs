@@ -6,10 +6,17 @@ using UnityEngine.UI;
 /// </summary>
 public class ScoreControll : MonoBehaviour
 {
+	Text text;
+
+	void Start()
+	{
+		text = GetComponent<Text>();
+	}
+
 	// Refreshed every frame so the Text follows the score whatever order the scripts start in.
 	void Update()
 	{
-		GetComponent<Text>().text = Game.control.score.ToString();
+		text.text = Game.control.score.ToString();
 	}
 
 	public void AddScore(int points)
