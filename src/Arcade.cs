@@ -261,8 +261,7 @@ public class Arcade : MonoBehaviour {
 		// Leaving the endless zone restores the saved campaign state, undoing the score and level
 		// changes its Start made.
 		if(Game.control.level < 0 && PlayerPrefs.HasKey("mainData")){
-			DatMain gameData = new DatMain();
-			gameData = DatManager.Load<DatMain>("mainData");
+			DatMain gameData = DatManager.Load<DatMain>("mainData");
 			Game.control.levelScore = gameData.levelScore;
 			Game.control.score = gameData.totalScore;
 			Game.control.highScore = gameData.highScore;
@@ -426,8 +425,7 @@ public class Arcade : MonoBehaviour {
 	/// after call activity
 	/// </summary>
 	void LoadGameBlocks(){
-		List<DefBlock> loadBlock = new List<DefBlock>();
-		loadBlock  = DatManager.Load<List<DefBlock>>("blockData");
+		List<DefBlock> loadBlock = DatManager.Load<List<DefBlock>>("blockData");
 		GameObject.Find("Creator").GetComponent<BlockCreator>().CreateSavedBlocks(loadBlock);
 	}
 

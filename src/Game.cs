@@ -181,8 +181,7 @@ public class Game : MonoBehaviour
 		}
 		else
 		{
-			temp = "Wrong Text Key!";
-			return temp;
+			return "Wrong Text Key!";
 		}
 	}
 
@@ -230,8 +229,7 @@ public class Game : MonoBehaviour
 	void LoadMainData()
 	{
 		if (PlayerPrefs.HasKey ("mainData")) {
-			DatMain mainData = new DatMain ();
-			mainData = DatManager.Load<DatMain> ("mainData");
+			DatMain mainData = DatManager.Load<DatMain> ("mainData");
 
 			levelScore = mainData.levelScore;
 			score = mainData.totalScore;
@@ -244,8 +242,7 @@ public class Game : MonoBehaviour
 		}
 
 		if (PlayerPrefs.HasKey ("settings")) {
-			DatSettings settData = new DatSettings();
-			settData = DatManager.Load<DatSettings> ("settings");
+			DatSettings settData = DatManager.Load<DatSettings> ("settings");
 			
 			musicVol = settData.musicVolume;
 			sfxVol = settData.sfxVolume;
@@ -254,8 +251,7 @@ public class Game : MonoBehaviour
 		}
 
 		if (PlayerPrefs.HasKey ("localUp")) {
-			DatUpgrade upData = new DatUpgrade ();
-			upData = DatManager.Load<DatUpgrade> ("localUp");
+			DatUpgrade upData = DatManager.Load<DatUpgrade> ("localUp");
 			
 			addCoins = upData.coins;
 			addGloves = upData.gloves;
@@ -272,8 +268,7 @@ public class Game : MonoBehaviour
 		}
 
 		if (PlayerPrefs.HasKey ("achievement")) {
-			DatAchievement achiData = new DatAchievement ();
-			achiData = DatManager.Load<DatAchievement> ("achievement");
+			DatAchievement achiData = DatManager.Load<DatAchievement> ("achievement");
 			
 			fileDate = achiData.dateTime;
 			comboGod = achiData.comboGod;

@@ -36,8 +36,7 @@ public class GameOver : MonoBehaviour
             
     		if(PlayerPrefs.HasKey("mainData"))
             {
-                DatMain tDat = new DatMain();
-                tDat = DatManager.Load<DatMain>("mainData");
+                DatMain tDat = DatManager.Load<DatMain>("mainData");
                 
                 Game.control.levelScore = tDat.levelScore;
                 Game.control.score = tDat.totalScore;
