@@ -20,7 +20,7 @@ public class AdjustCamera : MonoBehaviour {
 		float addYAxis = 1f;
 		// Pulls the camera back in proportion to field width; for xField 5 this gives
 		// (1.7777778*5+1)*-0.866, about -8.56.
-		float addZAxis = (1.7777778f*Game.control.xField+1) * (-0.866f);
+		float addZAxis = (backgroundRoot*Game.control.xField+1) * (-0.866f);
 		//camera position
 		transform.position = new Vector3(zAxis,addYAxis,addZAxis-1);
 		background.transform.localPosition = new Vector3(background.transform.localPosition.x,1,backgroundRoot*10+(addZAxis-1)-0.5f);

@@ -69,7 +69,7 @@ public class BlockCreator : MonoBehaviour
 				minColumns.Add(i);
 		}
 
-		minSize = Mathf.RoundToInt((float) minColumns[UnityEngine.Random.Range(0, minColumns.Count)]);
+		minSize = minColumns[UnityEngine.Random.Range(0, minColumns.Count)];
 		
 		Vector3 creatPos = new Vector3(minSize, 12, 0);
 		
