@@ -16,13 +16,13 @@ public class AdjustCamera : MonoBehaviour {
 		}
 		float backgroundRoot = 1.7777778f; //16 / 9
 		// Centres the camera across the field: a field of 5 columns puts it at 2.
-		float zAxis = (Game.control.xField-1)*0.5f;
+		float xAxis = (Game.control.xField-1)*0.5f;
 		float addYAxis = 1f;
 		// Pulls the camera back in proportion to field width; for xField 5 this gives
 		// (1.7777778*5+1)*-0.866, about -8.56.
 		float addZAxis = (backgroundRoot*Game.control.xField+1) * (-0.866f);
 		//camera position
-		transform.position = new Vector3(zAxis,addYAxis,addZAxis-1);
+		transform.position = new Vector3(xAxis,addYAxis,addZAxis-1);
 		background.transform.localPosition = new Vector3(background.transform.localPosition.x,1,backgroundRoot*10+(addZAxis-1)-0.5f);
 		if(net != null){
 			net.position = new Vector3(net.position.x,net.position.y,net.position.z);

@@ -161,11 +161,11 @@ public class BlockCreator : MonoBehaviour
 	{
 		bool destroyStatus = false;
 
-		foreach(List<GameObject> nul in column)
+		foreach(List<GameObject> col in column)
 		{
-			if(nul.Count > 0 && !destroyStatus)
+			if(col.Count > 0 && !destroyStatus)
 			{
-				nul[nul.Count-1].GetComponent<BlockControll>().DestroySelf();
+				col[col.Count-1].GetComponent<BlockControll>().DestroySelf();
 				destroyStatus = true;
 			}
 		}
@@ -211,9 +211,9 @@ public class BlockCreator : MonoBehaviour
 		else if(!Game.control.destroyAllCheck)
 			scoreCtrl.GetComponent<ScoreControll>().AddVictoriousScore(1);
 
-		GameObject tTool = column[tCol][tRow];
+		GameObject block = column[tCol][tRow];
 		column[tCol].RemoveAt(tRow);
-		Destroy(tTool);
+		Destroy(block);
 
 		// Blocks above the removed one get their row shifted down and are set to drop again so
 		// they fall and recheck matches.

@@ -85,36 +85,36 @@ public class BombControll : MonoBehaviour
 				case 0: 
 					Instantiate(explose, gameObject.transform.position, Quaternion.identity);
 					
-					GameObject bob0 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
-					bob0.GetComponent<SphereCollider>().radius = 0.4f;
+					GameObject sphere0 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
+					sphere0.GetComponent<SphereCollider>().radius = 0.4f;
 				break;
 					
 				case 1: 
 					Instantiate(explose, gameObject.transform.position, Quaternion.identity);
 					
-					GameObject bob1 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
-					bob1.GetComponent<SphereCollider>().radius = 0.7f;
+					GameObject sphere1 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
+					sphere1.GetComponent<SphereCollider>().radius = 0.7f;
 				break;
 						
 				case 2: 
 					Instantiate(explose, gameObject.transform.position, Quaternion.identity);
 					
-					GameObject bob2 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
-					bob2.GetComponent<SphereCollider>().radius = 1.0f;
+					GameObject sphere2 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
+					sphere2.GetComponent<SphereCollider>().radius = 1.0f;
 				break;
 					
 				case 3: 
 					Instantiate(explose, gameObject.transform.position, Quaternion.identity);
 					
-					GameObject bob3 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
-					bob3.GetComponent<SphereCollider>().radius = 1.3f;
+					GameObject sphere3 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
+					sphere3.GetComponent<SphereCollider>().radius = 1.3f;
 				break;
 
                 case 4:
                     Instantiate(explose, gameObject.transform.position, Quaternion.identity);
                     
-                    GameObject bob4 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
-                    bob4.GetComponent<SphereCollider>().radius = 1.6f;
+                    GameObject sphere4 = Instantiate(coll, gameObject.transform.position + new Vector3(0,0,0.15f), Quaternion.identity) as GameObject;
+                    sphere4.GetComponent<SphereCollider>().radius = 1.6f;
                 break;
 			}
 			

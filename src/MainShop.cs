@@ -80,9 +80,9 @@ public class MainShop : MonoBehaviour {
 				break;
 		}
 		// The info key is the item name plus its current level, for example "shield2".
-		string a = string.Concat (good, upgrade[n].ToString ());
+		string infoKey = string.Concat (good, upgrade[n].ToString ());
 		infoPopUp.SetActive (true);
-		infoText.text = Game.control.GetTextData (a);
+		infoText.text = Game.control.GetTextData (infoKey);
 	}
 	
 	public void PreUpgrade (int nGood)
@@ -131,15 +131,15 @@ public class MainShop : MonoBehaviour {
 		Game.control.addHot = upgrade[3];
 		Game.control.addHamer = upgrade[4];
 		Game.control.addNet = upgrade[5];
-		int aw = 0;
+		int upgradeSum = 0;
 		for (int i = 0; i < 6; i++)
 		{
-			aw += upgrade[i];
+			upgradeSum += upgrade[i];
 		}
 		
 		// 30 means all six items are at level 5; the reward can fire again on later calls if the
 		// sum is still 30.
-		if (aw == 30)
+		if (upgradeSum == 30)
 		{
 			Game.control.AchievementPlay();
 		}
